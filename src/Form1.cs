@@ -486,6 +486,7 @@ namespace Harmonogram4
             try
             {
                 string fileName = GetConfigFileName();
+                Directory.CreateDirectory(Path.GetDirectoryName(fileName));
 
                 // Overwrites the whole file; dates are stored as Ticks so they read back exactly
                 // with new DateTime(long).
@@ -518,9 +519,9 @@ namespace Harmonogram4
 
         private void Form1_Closed(object sender, EventArgs e)
         {
-            // Depends on the checkbox from the settings dialog; when unchecked, the previous file
-            // is left as it was.
-            if (savesettings)
+            // Depends on the checkbox from the settings dialog; when unchecked, or while the start
+            // dates were never set, the previous file is left as it was.
+            if (savesettings && dateset)
                 saveProgramConfig();
         }
 
