@@ -451,29 +451,30 @@ namespace Harmonogram4
                 {
                     // DTD processing is ignored and no resolver is set, so the file cannot pull in
                     // external content.
-                    XmlTextReader xmlReader = new XmlTextReader(fileName);
-                    xmlReader.DtdProcessing = DtdProcessing.Ignore;
-                    xmlReader.XmlResolver = null;
-
-                    while (xmlReader.Read())
+                    using (XmlTextReader xmlReader = new XmlTextReader(fileName))
                     {
-                        // Matches the element by name; a missing attribute makes Parse throw, the
-                        // message is shown and the defaults stay.
-                        if (xmlReader.Name == "ProgramConfig")
-                        {
-                            dt_startA = new DateTime(long.Parse(xmlReader.GetAttribute("Start1ADate")));
-                            dt_startB = new DateTime(long.Parse(xmlReader.GetAttribute("Start1BDate")));
-                            dt_startC = new DateTime(long.Parse(xmlReader.GetAttribute("Start1CDate")));
-                            dt_startD = new DateTime(long.Parse(xmlReader.GetAttribute("Start1DDate")));
+                        xmlReader.DtdProcessing = DtdProcessing.Ignore;
+                        xmlReader.XmlResolver = null;
 
-                            dateset = true;
-                            showA = bool.Parse(xmlReader.GetAttribute("ShowA"));
-                            showB = bool.Parse(xmlReader.GetAttribute("ShowB"));
-                            showC = bool.Parse(xmlReader.GetAttribute("ShowC"));
-                            showD = bool.Parse(xmlReader.GetAttribute("ShowD"));
+                        while (xmlReader.Read())
+                        {
+                            // Matches the element by name; a missing attribute makes Parse throw, the
+                            // message is shown and the defaults stay.
+                            if (xmlReader.Name == "ProgramConfig")
+                            {
+                                dt_startA = new DateTime(long.Parse(xmlReader.GetAttribute("Start1ADate")));
+                                dt_startB = new DateTime(long.Parse(xmlReader.GetAttribute("Start1BDate")));
+                                dt_startC = new DateTime(long.Parse(xmlReader.GetAttribute("Start1CDate")));
+                                dt_startD = new DateTime(long.Parse(xmlReader.GetAttribute("Start1DDate")));
+
+                                dateset = true;
+                                showA = bool.Parse(xmlReader.GetAttribute("ShowA"));
+                                showB = bool.Parse(xmlReader.GetAttribute("ShowB"));
+                                showC = bool.Parse(xmlReader.GetAttribute("ShowC"));
+                                showD = bool.Parse(xmlReader.GetAttribute("ShowD"));
+                            }
                         }
                     }
-                    xmlReader.Close();
                 }
             }
             catch (Exception ex)

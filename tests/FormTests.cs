@@ -213,6 +213,11 @@ namespace Harmonogram4.Tests
 
             Assert.True(shown);
             Assert.NotEmpty(List(f).Items);
+
+            // The file read at start is closed again, so closing can write it whole.
+            f.Show();
+            f.Menu.MenuItems[1].PerformClick();
+            Assert.Contains("ShowB=\"True\"", File.ReadAllText(config));
         }
 
         [Fact]
