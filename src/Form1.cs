@@ -157,7 +157,7 @@ namespace Harmonogram4
             // mi_close
             // 
             this.mi_close.Text = "Zamknij";
-            this.mi_close.Click += new System.EventHandler(this.menuItem1_Click);
+            this.mi_close.Click += new System.EventHandler(this.mi_close_Click);
             // 
             // year
             // 
@@ -299,7 +299,7 @@ namespace Harmonogram4
             mi_D.Checked = showD;
         }
 
-        private void menuItem1_Click(object sender, EventArgs e)
+        private void mi_close_Click(object sender, EventArgs e)
         {
             this.Close();
         }
